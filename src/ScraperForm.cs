@@ -81,6 +81,7 @@ namespace Obsalin
                     if (nextPageButton is not null)
                     {
                         await nextPageButton.ScrollIntoViewIfNeededAsync();
+                        Session.ScrollKe += 1;
                     }
                     noResult = null;
                     nextPageButton = null;

@@ -34,6 +34,23 @@ public class ScrapeTests
     }
 
     [Fact]
+    public void StopsOnPageOneAtTheTargetLimit()
+    {
+        var session = Scrape("list1.html", "2");
+        Assert.Equal(1, session.Page);
+        Assert.Equal(2, session.Targets!.Count);
+        Assert.Equal(new[] { "Sari Roti Bakery", "Holland Bakery" }, session.Results!.Select(lead => lead.Name));
+    }
+
+    [Fact]
+    public void ScrollGuardEndsAPageThatNeverMovesOn()
+    {
+        var session = Scrape("loop.html", "10");
+        Assert.Equal(1001, session.ScrollKe);
+        Assert.Equal("Sari Roti Bakery", Assert.Single(session.Results!).Name);
+    }
+
+    [Fact]
     public void StopsWithAWarningOnTheNoResultMarker()
     {
         var warnings = 0;

@@ -28,6 +28,7 @@ public class WebView2DevToolsContext
 
     public async Task<HtmlElement[]> QuerySelectorAllAsync(string selector)
     {
+        // A browser answers later, as a real one does, so the rounds of a scrape don't nest.
         await Task.Yield();
         return _document!.QuerySelectorAll(selector).Select(e => new HtmlElement(this, e)).ToArray();
     }

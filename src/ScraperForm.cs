@@ -83,8 +83,6 @@ namespace Obsalin
                         await nextPageButton.ScrollIntoViewIfNeededAsync();
                         Session.ScrollKe += 1;
                     }
-                    noResult = null;
-                    nextPageButton = null;
                 }
 
                 step = 13;
